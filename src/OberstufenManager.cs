@@ -231,7 +231,7 @@ public class OberstufenManager : MonoBehaviour
         }
 
 
-        if (bp.leistungskurs_2 == Belegplan.LK2.bio || !is_bio_as_gk)
+        if (bp.leistungskurs_2 == Belegplan.LK2.bio || !bp.is_bio_as_gk)
         {
             tg_bio_astro.interactable = false;
         }
@@ -276,7 +276,7 @@ public class OberstufenManager : MonoBehaviour
     /// </summary>
     public void SwitchSprachenErsatzScreen()
     {
-        if (bp.leistungskurs_2 == Belegplan.LK2.englisch && is_fremdsprache == true)
+        if (bp.leistungskurs_2 == Belegplan.LK2.englisch && bp.is_fremdsprache == true)
         {
             SetupSprachenErsatzScreen();
             screen_ersatz_sprache.SetActive(true);
@@ -497,7 +497,8 @@ public class Belegplan
     /// <summary>
     /// Starts from every GK value and removes both main courses and each dropped subject. Removing
     /// a value that is already gone does nothing, so physik can safely be removed twice. Example:
-    /// mathe and englisch as main courses plus music dropped gives 16 - 3 = 13 entries.
+    /// mathe and englisch as main courses, music dropped and nothing else chosen: mathe, englisch,
+    /// musik, astronomie and informatik go, 16 - 5 = 11 entries stay.
     /// </summary>
     public ArrayList setGK()
     {
@@ -564,6 +565,18 @@ public class Belegplan
         if (!is_fremdsprache)
         {
             array_gk.Remove(GK.fremdsprache2);
+        }
+        if (!is_chemie)
+        {
+            array_gk.Remove(GK.chemie);
+        }
+        if (!is_english_as_gk)
+        {
+            array_gk.Remove(GK.englisch);
+        }
+        if (!is_info)
+        {
+            array_gk.Remove(GK.informatik);
         }
 
         return array_gk;

@@ -46,7 +46,7 @@ public class SettingsManager : MonoBehaviour
 
     /// <summary>
     /// Exactly one sub screen stays active. Sub screen 3 starts waiting for the Return key, which
-    /// saves the access level.
+    /// saves the access level; any other sub screen ends that wait.
     /// </summary>
     public void OpenSubScreen(int index) 
     {
@@ -68,7 +68,7 @@ public class SettingsManager : MonoBehaviour
         }
         else
         {
-            StopCoroutine(WaitForEnter());
+            StopAllCoroutines();
         }
     }
     /// <summary>

@@ -27,8 +27,9 @@ public class AccountManager : MonoBehaviour
     public static UserData userData = UserData.Get();
 
     // Passwords.txt: first line the Vertretungsplan password, second line the class password.
-    public static string permissionSchoolPassword = File.ReadAllLines(Application.dataPath + "/Passwords.txt")[0];
-    public static string permissionClassPassword = File.ReadAllLines(Application.dataPath + "/Passwords.txt")[1];
+    static readonly string[] passwords = File.ReadAllLines(Application.dataPath + "/Passwords.txt");
+    public static string permissionSchoolPassword = passwords[0];
+    public static string permissionClassPassword = passwords[1];
 
     public class UserData
     {

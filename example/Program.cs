@@ -39,7 +39,8 @@ public class Program
                 }
                 else if (line.Contains(" = "))
                 {
-                    Assign(line.Substring(0, line.IndexOf(" = ")).Trim().Split('.'), line.Substring(line.IndexOf(" = ") + 3));
+                    int equals = line.IndexOf(" = ");
+                    Assign(line.Substring(0, equals).Trim().Split('.'), line.Substring(equals + 3));
                 }
                 else
                 {

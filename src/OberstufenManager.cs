@@ -585,7 +585,8 @@ public class Belegplan
     // hours per subject
     public int getHours(string subject)
     {
-        // Main-course subjects return 5 and their basic course returns 4. The two-hour subjects
+        // Main-course subjects return 5 and their basic course returns 4, or 0 once biologie,
+        // physik or englisch is dropped as a basic course. The two-hour subjects
         // look up array_gk, which is null until setGK has run.
         switch(subject)
         {
@@ -619,8 +620,8 @@ public class Belegplan
                 }
                 else
                 {
-                    /* grundkurs */
-                    return 4;
+                    /* grundkurs, 0 wenn abgewählt */
+                    return is_bio_as_gk ? 4 : 0;
                 }
             case "physik":
                 if (leistungskurs_2 == LK2.physik)
@@ -630,8 +631,8 @@ public class Belegplan
                 }
                 else
                 {
-                    /* grundkurs */
-                    return 4;
+                    /* grundkurs, 0 wenn abgewählt */
+                    return is_physik_as_gk ? 4 : 0;
                 }
             case "englisch":
                 if (leistungskurs_2 == LK2.englisch)
@@ -641,8 +642,8 @@ public class Belegplan
                 }
                 else
                 {
-                    /* grundkurs */
-                    return 4;
+                    /* grundkurs, 0 wenn abgewählt */
+                    return is_english_as_gk ? 4 : 0;
                 }
             case "geschichte":
                 if (leistungskurs_2 == LK2.geschichte)

@@ -64,6 +64,7 @@ public class SettingsManager : MonoBehaviour
 
         if (index == 3)
         {
+            StopAllCoroutines();
             StartCoroutine(WaitForEnter());
         }
         else
@@ -280,6 +281,7 @@ public class SettingsManager : MonoBehaviour
     /// </summary>
     public void SavePermissionsState()
     {
+        StopAllCoroutines();
         StartCoroutine(WaitForEnter());
         txt_Error.text = LanguageManager.SetText(string.Empty, string.Empty);
         txt_Success.enabled = false;

@@ -83,6 +83,7 @@ public class JobTests : IDisposable
 
         Assert.Equal(5, om.bp.getHours("mathe"));
         Assert.Equal(4, om.bp.getHours("deutsch"));
+        Assert.Equal(0, om.bp.getHours("physik"));
         Assert.Equal(2, om.bp.getHours("kunst"));
         Assert.Equal(0, om.bp.getHours("musik"));
         Assert.Equal(0, om.bp.getHours("chemie"));

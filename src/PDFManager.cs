@@ -10,7 +10,6 @@ public class PDFManager : MonoBehaviour
         LineareFunktionen,
     }
 
-    [HideInInspector]
     public static string PDFFolderPath()
     {
         return Application.dataPath + "/PDF";
@@ -22,11 +21,11 @@ public class PDFManager : MonoBehaviour
     /// </summary>
     public void showPDF(int pdfTypeInt)
     {
-        if(pdfTypeInt == 0)
+        if(pdfTypeInt == (int)PDFType.Dreiecke)
         {
             Application.OpenURL(PDFFolderPath() + "/DreieckPDF.pdf");
         }
-        if(pdfTypeInt == 1)
+        if(pdfTypeInt == (int)PDFType.LineareFunktionen)
         {
             Application.OpenURL(PDFFolderPath() + "/LineareFunktionen.pdf");
         }

@@ -79,8 +79,6 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(IEnumerator routine) { running.RemoveAll(r => r.routine == routine); }
-
         public void StopAllCoroutines() { running.RemoveAll(r => r.owner == this); }
 
         /// <summary>
@@ -154,7 +152,4 @@ namespace UnityEngine
     {
         public HeaderAttribute(string header) { }
     }
-
-    // Unity allows it on fields only; PDFManager puts it on a method.
-    public class HideInInspector : Attribute { }
 }

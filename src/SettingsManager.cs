@@ -171,12 +171,12 @@ public class SettingsManager : MonoBehaviour
         bt_dark.GetComponentInChildren<TextMeshProUGUI>().color = AppearanceManager.SetColor(Color.black, Color.white);
         bt_dark.enabled = true;
 
-        if (appearance == 0)
+        if (appearance == (int)AccountManager.AppearanceMode.light)
         {
             bt_light.GetComponentInChildren<TextMeshProUGUI>().color = colorSelected;
             bt_light.enabled = false;
         }
-        else if (appearance == 1)
+        else if (appearance == (int)AccountManager.AppearanceMode.dark)
         {
             bt_dark.GetComponentInChildren<TextMeshProUGUI>().color = colorSelected;
             bt_dark.enabled = false;
@@ -201,13 +201,13 @@ public class SettingsManager : MonoBehaviour
         bt_deutsch.GetComponent<Image>().color = Color.white;
         bt_english.GetComponent<Image>().color = Color.white;
 
-        if (language == 0)
+        if (language == (int)AccountManager.Languages.deutsch)
         {
             bt_deutsch.GetComponentInChildren<TextMeshProUGUI>().color = colorSelected;
             bt_deutsch.enabled = false;
             bt_deutsch.GetComponent<Image>().color = colorSelected;
         }
-        else if (language == 1)
+        else if (language == (int)AccountManager.Languages.englisch)
         {
             bt_english.GetComponentInChildren<TextMeshProUGUI>().color = colorSelected;
             bt_english.enabled = false;
@@ -236,20 +236,20 @@ public class SettingsManager : MonoBehaviour
         txt_Success.enabled = false;
 
         //Texte ersetzen
-        if (permissions == 0)
+        if (permissions == (int)AccountManager.PermissionState.basic)
         {
             image_Basic.SetActive(true);
             txt_permissions_description.text = LanguageManager.SetText("Zugriff auf den Schlauen Rechner", "Access to the Calculator");
             tempSelectedPermissions = AccountManager.PermissionState.basic;
         }
-        else if (permissions == 1)
+        else if (permissions == (int)AccountManager.PermissionState.school)
         {
             image_School.SetActive(true);
             txt_permissions_description.text = LanguageManager.SetText("Zugriff auf den Vertretungsplan", "Access to the Vertretungsplan");
             txt_permissions_password_description.text = LanguageManager.SetText("Das normale Vertretungsplan - Passwort", "The normal password of the Vertretungsplan");
             tempSelectedPermissions = AccountManager.PermissionState.school;
         }
-        else if (permissions == 2)
+        else if (permissions == (int)AccountManager.PermissionState.klasse)
         {
             image_Class.SetActive(true);
             txt_permissions_description.text = LanguageManager.SetText("Zugriff auf den SchulKalender", "Access to the SchoolCalendar");
@@ -258,7 +258,7 @@ public class SettingsManager : MonoBehaviour
         }
 
         //Show/Hide Inputfields
-        if (permissions > 0)
+        if (permissions > (int)AccountManager.PermissionState.basic)
         {
             IF_Password.gameObject.SetActive(true);
             IF_Klasse.gameObject.SetActive(true);

@@ -14,12 +14,12 @@ public class NameAttribute : System.Attribute
         this.englisch = englisch;
     }
 
-    public static string GetName(System.Enum name)
+    public static string GetName(System.Enum value)
     {
         // Resolves the enum value to its field by name and reads the NameAttribute there; a value
-        // without the attribute leaves customForm null and the next line throws.
-        NameAttribute customForm = name.GetType().GetMember(name.GetType().GetEnumName(name))[0].GetCustomAttribute<NameAttribute>();
+        // without the attribute leaves nameAttribute null and the next line throws.
+        NameAttribute nameAttribute = value.GetType().GetMember(value.GetType().GetEnumName(value))[0].GetCustomAttribute<NameAttribute>();
 
-        return LanguageManager.SetText(customForm.deutsch, customForm.englisch);
+        return LanguageManager.SetText(nameAttribute.deutsch, nameAttribute.englisch);
     }
 }

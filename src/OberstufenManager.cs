@@ -373,9 +373,9 @@ public class OberstufenManager : MonoBehaviour
     /// <summary>
     /// Shows or hides only the child Image named "img", which marks the toggle as selected.
     /// </summary>
-    public void SelectToggle(Toggle tg1, bool isActive)
+    public void SelectToggle(Toggle toggle, bool isActive)
     {
-        Image[] images = tg1.GetComponentsInChildren<Image>();
+        Image[] images = toggle.GetComponentsInChildren<Image>();
         foreach (Image image in images)
         {
             if (image.name.Equals("img"))

@@ -10,13 +10,13 @@ using GK = Belegplan.GK;
 // The engine stand-in and AccountManager hold static state.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests : IDisposable
+public class SchulappTests : IDisposable
 {
     readonly Scene scene;
     readonly OberstufenManager om;
     readonly SettingsManager sm;
 
-    public JobTests()
+    public SchulappTests()
     {
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
         AccountManager.UserData.Get();
@@ -67,7 +67,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job1_CoursePlanEndsWithTheBasicCoursesLeft()
+    public void CoursePlanEndsWithTheBasicCoursesLeft()
     {
         Plan();
 
@@ -77,7 +77,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job2_HoursPerSubjectFollowThePlan()
+    public void HoursPerSubjectFollowThePlan()
     {
         Plan();
 
@@ -91,7 +91,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job3_SelectToggleShowsAndHidesTheMark()
+    public void SelectToggleShowsAndHidesTheMark()
     {
         Image mark = om.tg_mathe.GetComponentsInChildren<Image>().Single(image => image.name == "img");
 
@@ -102,7 +102,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job4_ShowPdfOpensTheWorksheets()
+    public void ShowPdfOpensTheWorksheets()
     {
         TextWriter console = Console.Out;
         StringWriter output = new StringWriter();
@@ -118,7 +118,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job5_SettingsScreenShowsTheSavedDataAfterARestart()
+    public void SettingsScreenShowsTheSavedDataAfterARestart()
     {
         sm.SaveUsername("Max");
         sm.SaveKlasse("10b");
@@ -138,7 +138,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job6_SaveUsernameRefusesOneLetter()
+    public void SaveUsernameRefusesOneLetter()
     {
         sm.SaveUsername("Max");
         sm.SaveUsername("M");
@@ -149,7 +149,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job7_SaveKlasseSavesAndMarksTheVertretungsplanUnloaded()
+    public void SaveKlasseSavesAndMarksTheVertretungsplanUnloaded()
     {
         VertretungsplanManager.vertretungsplanIsLoaded = true;
 
@@ -161,7 +161,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job8_DarkAppearanceIsSavedAndColours()
+    public void DarkAppearanceIsSavedAndColours()
     {
         sm.SetAppearanceMode(1);
 
@@ -172,7 +172,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job9_EnglishIsSavedAndUsed()
+    public void EnglishIsSavedAndUsed()
     {
         sm.SetLanguage(1);
 
@@ -181,7 +181,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job10_AccessLevelIsRaisedOnlyWithTheRightPassword()
+    public void AccessLevelIsRaisedOnlyWithTheRightPassword()
     {
         sm.OpenSubScreen(3);
         sm.SetPermissionsState(1);
@@ -199,7 +199,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job11_NewEventParsesAllDayDatesAndNamesTheCreator()
+    public void NewEventParsesAllDayDatesAndNamesTheCreator()
     {
         EventData allDay = CalendarEvent.NewEvent("1", "Ausflug", "", "1", "2026-12-13", null, "2026-12-14", null,
             new Event.CreatorData { Email = "max.muster@schule.de" }, null, "", "");
@@ -223,7 +223,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Job12_EnumNameFollowsTheLanguage()
+    public void EnumNameFollowsTheLanguage()
     {
         Assert.Equal("Montag", NameAttribute.GetName(Tag.montag));
         AccountManager.userData.language = AccountManager.Languages.englisch;

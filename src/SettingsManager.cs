@@ -62,14 +62,10 @@ public class SettingsManager : MonoBehaviour
             }
         }
 
+        StopAllCoroutines();
         if (index == 3)
         {
-            StopAllCoroutines();
             StartCoroutine(WaitForEnter());
-        }
-        else
-        {
-            StopAllCoroutines();
         }
     }
     /// <summary>
